@@ -63,10 +63,11 @@ public class SpawnPlayers : RoomStage {
 
             foreach ( var playerA in playersAssigned ) {
                 var team = PlayerProperties.GetPlayerTeam( playerA );
+                // reconList holds the Delta side (see the marking below), so each keeps its team.
                 if ( team == Team.Recon ) {
-                    reconList.Add( playerA );
-                } else if ( team == Team.Delta ) {
                     deltaList.Add( playerA );
+                } else if ( team == Team.Delta ) {
+                    reconList.Add( playerA );
                 }
             }
                         
