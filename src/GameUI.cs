@@ -34,7 +34,7 @@ public class GameUI : MonoBehaviour {
     public void SetFinalText( RoundStyle style, Team winner, bool restarting ) {
         _results.SetActive( false );
         _final.SetActive( true );
-        _finalText.text = ( winner == Team.None ? "" : winner + " wins. " ) + ( restarting ? "Restarting..." : "" );
+        _finalText.text = ( ( winner == Team.None ? "" : winner + " wins." ) + ( restarting ? " Restarting..." : "" ) ).Trim();
     }
 
     public void ShowResults() {

@@ -130,7 +130,7 @@ namespace UnityEngine {
             throw new MissingFieldException( target.GetType().Name, field );
         }
 
-        /// <summary>Destroys every object, kept ones too, as a new start of the player.</summary>
+        /// <summary>Destroys every object, kept ones too, and clears PlayerPrefs: a fresh start of the game.</summary>
         public static void Clear() {
             Object.live.ToList().ForEach( Object.Destroy );
             PlayerPrefs.DeleteAll();

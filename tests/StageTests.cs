@@ -70,7 +70,7 @@ public class StageTests {
         List<RoomStage> ended = null;
         Assert.Equal( 1, World.RoundEnds( () => ended = World.Launch( World.Timed<RoomResults>() ) ) );
         Assert.False( bl_UCrosshair.Instance.showing );
-        Assert.Equal( "Recon wins. ", screens[2].GetComponent<Text>().text );
+        Assert.Equal( "Recon wins.", screens[2].GetComponent<Text>().text );
         World.At( 5 );
         Assert.False( screens[3].activeSelf );
         World.At( 5.5 );
@@ -94,13 +94,14 @@ public class StageTests {
         var screens = Program.BuildScreens();
         var restart = World.Timed<RoomRestart>();
         Engine.Fill( restart, "_restartDuration", 3 );
+        PhotonNetwork.time = 10;
         List<RoomStage> ended = null;
         Assert.Equal( 1, World.RoundEnds( () => ended = World.Launch( restart ) ) );
         Assert.Equal( "Restarting...", screens[2].GetComponent<Text>().text );
         Assert.False( bl_UCrosshair.Instance.showing );
         Assert.Equal( true, PhotonNetwork.room.CustomProperties["restarting"] );
-        PhotonNetwork.time = 2;
+        PhotonNetwork.time = 12;
         restart.TryEnd();
-        World.EndsAt( 3, ended );
+        World.EndsAt( 13, ended );
     }
 }
