@@ -9,7 +9,7 @@ public class MinMaxInt {
     public int min;
     public int max;
 
-    public bool IsInnner( int value ) {
+    public bool IsInner( int value ) {
         return value >= min && value < max;
     }
 }

@@ -1,7 +1,6 @@
 using System.Linq;
 using Photon;
 using UnityEngine;
-using sp = System.Single;
 
 /// <summary>
 /// Lobby stage: waits for the lobby timer, then ends once at least minPlayers are in the room.

@@ -43,7 +43,7 @@ public class SceneProps : MonoBehaviour
         // The roll is 0 to 99. First throws if no pair's range covers the rolled value.
         int choosedVal = UnityEngine.Random.Range(0, 100);
 
-        var choosedPair = pairsTypesProps.First(x => x.range.IsInnner(choosedVal));
+        var choosedPair = pairsTypesProps.First(x => x.range.IsInner(choosedVal));
 
         var choosedPairRandomProp = choosedPair.props[UnityEngine.Random.Range(0, choosedPair.props.Count)];
 
