@@ -45,9 +45,7 @@ public class SceneProps : MonoBehaviour
 
         var choosedPair = pairsTypesProps.First(x => x.range.IsInner(choosedVal));
 
-        var choosedPairRandomProp = choosedPair.props[UnityEngine.Random.Range(0, choosedPair.props.Count)];
-
-        return choosedPairRandomProp;
+        return choosedPair.props[UnityEngine.Random.Range(0, choosedPair.props.Count)];
     }
 
     [Serializable]

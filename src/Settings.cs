@@ -73,7 +73,6 @@ public class Settings
         // Consent saves immediately, and it has no change event.
         set
         {
-            bool lastValue = instance._gdpr;
             instance._gdpr = value;
             Save();
         }
