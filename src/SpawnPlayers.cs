@@ -63,36 +63,35 @@ public class SpawnPlayers : RoomStage {
 
             foreach ( var playerA in playersAssigned ) {
                 var team = PlayerProperties.GetPlayerTeam( playerA );
-                // reconList holds the Delta side (see the marking below), so each keeps its team.
                 if ( team == Team.Recon ) {
-                    deltaList.Add( playerA );
-                } else if ( team == Team.Delta ) {
                     reconList.Add( playerA );
+                } else if ( team == Team.Delta ) {
+                    deltaList.Add( playerA );
                 }
             }
                         
-            // Calls pass reconList first, so reconList is the side measured against the ratio.
+            // Calls pass deltaList first, so deltaList is the side measured against the ratio.
             foreach ( var player in newPlayers ) {
-                _AddToTeam( reconList, deltaList, ratio, player );
+                _AddToTeam( deltaList, reconList, ratio, player );
             }
             
             // Force the team
-            if ( reconList.Count / (float)deltaList.Count != ratio ) {
-                var reconPuntList = Mathf.FloorToInt( playersNotAssigned.Count / ( 1f / ratio + 1f ) );
-                var deltaPuntList = Mathf.FloorToInt( playersNotAssigned.Count / ( ratio + 1f ) );
+            if ( deltaList.Count / (float)reconList.Count != ratio ) {
+                var deltaTargetCount = Mathf.FloorToInt( playersNotAssigned.Count / ( 1f / ratio + 1f ) );
+                var reconTargetCount = Mathf.FloorToInt( playersNotAssigned.Count / ( ratio + 1f ) );
 
                 newPlayers.Clear();
-                while ( reconList.Count > reconPuntList ) {
-                    int name = UnityEngine.Random.Range( 0, reconList.Count );
-                    var p =reconList[name];
-                    reconList.RemoveAt( name );
+                while ( deltaList.Count > deltaTargetCount ) {
+                    int index = UnityEngine.Random.Range( 0, deltaList.Count );
+                    var p = deltaList[index];
+                    deltaList.RemoveAt( index );
                     newPlayers.Add( p );
                 }
 
-                while ( deltaList.Count > deltaPuntList ) {
-                    int name = UnityEngine.Random.Range( 0, deltaList.Count );
-                    var p = deltaList[name];
-                    deltaList.RemoveAt( name );
+                while ( reconList.Count > reconTargetCount ) {
+                    int index = UnityEngine.Random.Range( 0, reconList.Count );
+                    var p = reconList[index];
+                    reconList.RemoveAt( index );
                     newPlayers.Add( p );
                 }
 
@@ -101,28 +100,28 @@ public class SpawnPlayers : RoomStage {
                 newPlayers.Shuffle();
 
                 foreach ( var player in newPlayers ) {
-                    _AddToTeam( reconList, deltaList, ratio, player );
+                    _AddToTeam( deltaList, reconList, ratio, player );
                 }
             }
         } else {
             foreach ( var player in playersNotAssigned ) {
-                _AddToTeam( reconList, deltaList, ratio, player );
+                _AddToTeam( deltaList, reconList, ratio, player );
             }
         }
 
 
         SceneProps sceneProps = SceneProps.GetInstance();
-        // Players in reconList are marked as Team.Delta and each gets a random prop name sent
+        // Players in deltaList are marked as Team.Delta and each gets a random prop name sent
         // through the JoinDelta RPC.
-        foreach ( PhotonPlayer pl in reconList ) {
+        foreach ( PhotonPlayer pl in deltaList ) {
             string propName = sceneProps.GetRandomProp().GetName();
             PlayerProperties.SetPlaying( pl, true );
             PlayerProperties.SetPlayerTeam( pl, Team.Delta );
             GetComponentInParent<PhotonView>().RPC("JoinDelta", pl, propName);
         }
 
-        // Players in deltaList are marked as Team.Recon.
-        foreach ( PhotonPlayer pl in deltaList ) {
+        // Players in reconList are marked as Team.Recon.
+        foreach ( PhotonPlayer pl in reconList ) {
             PlayerProperties.SetPlaying( pl, true );
             PlayerProperties.SetPlayerTeam( pl, Team.Recon );
             GetComponentInParent<PhotonView>().RPC("JoinRecon",pl);
