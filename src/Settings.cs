@@ -113,11 +113,10 @@ public class Settings
 
     public static Settings GetDefaults()
     {
-        Settings defaults = new Settings
+        return new Settings
         {
             _sensitive = GameData.Instance.DefaultSensitivity
         };
-        return defaults;
     }
 
     public static void Save()
